@@ -1,0 +1,5 @@
+using UnityStandardAssets.Utility;
+
+// The back camera, following the bus.
+public class CarCamera : FollowTarget {
+}

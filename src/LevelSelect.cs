@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelSelect : MonoBehaviour {
+	public static bool canopenlevel4;
+	public static int level4unlocked;
+}
