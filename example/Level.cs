@@ -18,7 +18,12 @@ public class Level
     readonly HashSet<GameObject> touching = new();
     int buttons;
 
-    public Level(string scene) => Build(scene);
+    // The scene and its first frame.
+    public Level(string scene)
+    {
+        Build(scene);
+        Step();
+    }
 
     public GameObject this[string name] => Objects[name];
 
@@ -144,7 +149,8 @@ public class Level
         return Ended ? "ended" : Status();
     }
 
-    // One frame: the contacts, then the scripts, then any scene load that they asked for.
+    // One frame: the contacts, then the scripts, then any scene load that they asked for, with the
+    // new scene's first frame.
     bool Step(params Touch[] touches)
     {
         var bus = Objects["Bus"];
@@ -170,7 +176,11 @@ public class Level
             Console.WriteLine("StartScreen is not in these files: the end");
             Ended = true;
         }
-        else Build(load);
+        else
+        {
+            Build(load);
+            Step();
+        }
         return false;
     }
 

@@ -82,6 +82,8 @@ public class GUIControls : MonoBehaviour
 		FrontCamera.gameObject.GetComponent<AudioListener> ().enabled = false;
 		FarFrontCamera.gameObject.GetComponent<AudioListener> ().enabled = false;
 		usingBackCam = true;
+		usingFrontCam = false;
+		usingFarCamera = false;
 		Options.SetActive (false);
 		Canvas.SetActive (true);
 		MoreCarsGO.SetActive(false);

@@ -7,7 +7,7 @@ using Xunit;
 // CharacterPickUp's jobs, run through the example's level and frame loop.
 public class LevelTests
 {
-    static Level Play(string scene, params string[] commands)
+    internal static Level Play(string scene, params string[] commands)
     {
         var level = new Level(scene);
         foreach (var command in commands) level.Run(command);
