@@ -8,10 +8,10 @@ namespace UnityEngine
     {
         public string name;
 
-        // The object leaves the scene at the end of the frame.
+        // The GameObject leaves the scene at the end of the frame.
         public static void Destroy(Object obj)
         {
-            Engine.destroyed.Add(obj as GameObject ?? ((Component)obj).gameObject);
+            Engine.destroyed.Add((GameObject)obj);
         }
     }
 
