@@ -133,10 +133,11 @@ public class Level
             case "drive" when words.Length == 4:
                 var target = new Vector3(Number(1), 0f, Number(2));
                 var bus = Objects["Bus"].transform;
+                var step = Number(3) * Engine.FrameTime;
                 // The bus cannot move while time stands still.
                 for (var left = target - bus.position; left.magnitude > 0f && Time.timeScale > 0f; left = target - bus.position)
                 {
-                    bus.position += left * Math.Min(1f, Number(3) * Engine.FrameTime / left.magnitude);
+                    bus.position += left * Math.Min(1f, step / left.magnitude);
                     if (!Step()) break;
                 }
                 break;

@@ -76,18 +76,18 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        Vector3 localSpacePosition;
+        Vector3 worldPosition;
         Transform parentTransform;
         internal readonly List<Transform> children = new();
 
         // Children move with their parent.
         public Vector3 position
         {
-            get => localSpacePosition;
+            get => worldPosition;
             set
             {
-                var moved = value - localSpacePosition;
-                localSpacePosition = value;
+                var moved = value - worldPosition;
+                worldPosition = value;
                 foreach (var child in children) child.position += moved;
             }
         }
@@ -140,7 +140,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
     }
 
     public struct Vector2

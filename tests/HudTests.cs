@@ -124,7 +124,7 @@ public class HudTests
         {
             level.Run("tap " + name);
             return Application.lastOpenedURL;
-        });
+        }).ToArray();
         Assert.Equal(new[] {
             "market://details?id=com.MELLATO.OffroadSimulator4x4",
             "market://details?id=com.TelreRa.BuggySimulator3D",
