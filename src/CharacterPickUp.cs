@@ -197,10 +197,10 @@ public class CharacterPickUp : MonoBehaviour {
         }
         
         /* * * * * GAME OVER * * * * * */
-        if (TimeLeft <= 0f)
+        if (TimeLeft <= 0f && GameWon == false)
                 { //time has run out
             // In this class only this path sets showgomenu, which FixedUpdate uses to hide the
-            // HUD. TimeLeft is clamped so the text reads 0.0 s.
+            // HUD. TimeLeft is clamped so the text reads 0.0 s. A won level is not lost.
             GameOver = true;
             showgomenu = true;
             TimeLeft = 0f;
@@ -212,7 +212,11 @@ public class CharacterPickUp : MonoBehaviour {
             // A speed of exactly 10 lands here, so the else-if below only handles speeds under 10.
             // While speeding, the finish and pick-up colliders are off, so no trigger can fire.
             Speeding = true;
-            FinishLine.gameObject.GetComponent<BoxCollider>().enabled = false;
+            // The finish line is destroyed once the level is won.
+            if (FinishLine != null)
+            {
+                FinishLine.gameObject.GetComponent<BoxCollider>().enabled = false;
+            }
             foreach (GameObject PointRed in PointRed3D)
             {
                 PointRed.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -221,7 +225,10 @@ public class CharacterPickUp : MonoBehaviour {
         else if(CarControllerV2.speed <= 10f)
         {
             Speeding = false;
-            FinishLine.gameObject.GetComponent<BoxCollider>().enabled = true;
+            if (FinishLine != null)
+            {
+                FinishLine.gameObject.GetComponent<BoxCollider>().enabled = true;
+            }
             foreach (GameObject PointRed in PointRed3D)
             {
                 PointRed.gameObject.GetComponent<BoxCollider>().enabled = true;

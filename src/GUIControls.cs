@@ -91,6 +91,7 @@ public class GUIControls : MonoBehaviour
 		MoreCarsGameGO.SetActive(false);
         MoreCarsButtonOn = false;
 		UsingTouchControls = true;
+		ResumeWheelControls = false;
 		Application.targetFrameRate = 60;
 		SpeedOMeter.SetActive(true);
 		PlayerWon = false;
@@ -110,32 +111,32 @@ public class GUIControls : MonoBehaviour
 		if (FreeRoam) 
 		{
 			// AdsTimer counts only during free roam and is reset only in Start.
+			float lastAdsTimer = AdsTimer;
 			AdsTimer += Time.deltaTime;
 
-			// These are separate ifs, so every threshold already passed adds one call each frame.
-			// At 130 seconds, the 50 and 120 checks both fire every frame.
-			if (AdsTimer >= 50) 
+			// Each threshold asks for one ad, in the frame that crosses it.
+			if (lastAdsTimer < 50 && AdsTimer >= 50) 
 			{
 				AdmobVNTIS_Interstitial._showInterstitialImmediately ();
 			}
-			if (AdsTimer >= 120) 
+			if (lastAdsTimer < 120 && AdsTimer >= 120) 
 			{
 				AdmobVNTIS_Interstitial._showInterstitialImmediately ();
 			}
-			if (AdsTimer >= 200) 
+			if (lastAdsTimer < 200 && AdsTimer >= 200) 
 			{
 				AdmobVNTIS_Interstitial._showInterstitialImmediately ();
 			}
 
-			if (AdsTimer >= 300) 
+			if (lastAdsTimer < 300 && AdsTimer >= 300) 
 			{
 				AdmobVNTIS_Interstitial._showInterstitialImmediately ();
 			}
-			if (AdsTimer >= 400) 
+			if (lastAdsTimer < 400 && AdsTimer >= 400) 
 			{
 				AdmobVNTIS_Interstitial._showInterstitialImmediately ();
 			}
-			if (AdsTimer >= 500) 
+			if (lastAdsTimer < 500 && AdsTimer >= 500) 
 			{
 				AdmobVNTIS_Interstitial._showInterstitialImmediately ();
 			}

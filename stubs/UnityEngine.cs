@@ -7,12 +7,24 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        internal bool destroyed;
 
         // The GameObject leaves the scene at the end of the frame.
         public static void Destroy(Object obj)
         {
             Engine.destroyed.Add((GameObject)obj);
         }
+
+        // Once destroyed, an object compares equal to null.
+        public static bool operator ==(Object a, Object b) => (a is null || a.destroyed) && (b is null || b.destroyed) || ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => base.Equals(other);
+        public override int GetHashCode() => base.GetHashCode();
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class GameObject : Object
@@ -42,7 +54,9 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() where T : class => destroyed
+            ? throw new MissingReferenceException("The GameObject '" + name + "' has been destroyed but is still accessed.")
+            : components.OfType<T>().FirstOrDefault();
 
         // The object first, then its children, depth first.
         public T GetComponentInChildren<T>() where T : class

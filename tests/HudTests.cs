@@ -172,16 +172,14 @@ public class HudTests
     }
 
     [Fact]
-    public void Free_roam_asks_for_no_ad_before_50_seconds_then_one_a_frame()
+    public void Free_roam_asks_for_one_ad_at_50_seconds_and_one_at_120()
     {
         var ads = AdmobVNTIS_Interstitial.calls;
         var level = LevelTests.Play("Free Roam", "wait 49.9");
         Assert.Equal(ads, AdmobVNTIS_Interstitial.calls);
 
-        level.Run("wait 0.2");
-        ads = AdmobVNTIS_Interstitial.calls;
-        level.Run("wait 1");
-        Assert.Equal(ads + 60, AdmobVNTIS_Interstitial.calls);
+        level.Run("wait 70.2");
+        Assert.Equal(ads + 2, AdmobVNTIS_Interstitial.calls);
     }
 
     [Fact]

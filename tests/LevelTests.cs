@@ -31,10 +31,12 @@ public class LevelTests
     }
 
     [Fact]
-    public void The_finish_wins_only_with_the_passengers_that_the_level_group_needs()
+    public void The_finish_wins_only_with_the_passengers_that_the_level_group_needs_and_stays_won()
     {
-        Play("Level 1", "drive 0 20 5", "drive 0 60 5");
+        var won = Play("Level 1", "drive 0 20 5", "drive 0 60 5");
         Assert.True(CharacterPickUp.GameWon);
+        won.Run("wait 60");
+        Assert.False(CharacterPickUp.GameOver || won["GameOverMenu"].activeSelf);
 
         var level = Play("Level 4", "drive 0 20 5", "drive 0 60 5");
         Assert.False(CharacterPickUp.GameWon);
