@@ -180,7 +180,6 @@ public class GUIControls : MonoBehaviour
 		int i = 0;
 		while (i < Input.touchCount) 
 		{
-			Touch touch = Input.GetTouch (i);
 			if (Input.GetTouch (i).phase == TouchPhase.Began) {
 				// The HUD only responds while neither the win state nor the lose state is set.
 				if (PauseButton.HitTest (Input.GetTouch (i).position) && CharacterPickUp.GameOver == false && CharacterPickUp.GameWon == false) 
