@@ -157,8 +157,8 @@ public class CharacterPickUp : MonoBehaviour {
 	
     void OnCollisionEnter(Collision collision)
     {
-        // A speed of 10 or more counts as a hit. This sets GameOver without showgomenu, so the HUD
-        // stays up.
+        // A speed of 10 or more counts as a hit. This sets only GameOver; GUIControls then shows the
+        // lose menu and sets showgomenu.
         if( (collision.gameObject.tag == "Character") && (CarControllerV2.speed >= 10f) )
         { //if a character is hit while speeding
             GameOver = true;
